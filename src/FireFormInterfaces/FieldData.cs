@@ -1,0 +1,13 @@
+namespace FireFormInterfaces
+{
+    public class FieldData
+    {
+        public string Name { get; set; }
+        public string Value { get; set; }
+
+        public FieldData Clone()
+        {
+            return (FieldData)this.MemberwiseClone();
+        }
+    }
+}

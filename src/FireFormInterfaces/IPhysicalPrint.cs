@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace FireFormInterfaces
+{
+    public interface IPhysicalPrint
+    {
+        void Print(List<object> forms, PrintParameters parameters);
+    }
+}
