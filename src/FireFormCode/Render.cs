@@ -47,10 +47,10 @@ namespace FireFormCode
                         document.NewPage();
 
                         //Stretch from the top left corner, then move: positive Y goes down the paper
-                        float scale_x = (page_size.Width + this.sizeOffset.Width) / page_size.Width;
-                        float scale_y = (page_size.Height + this.sizeOffset.Height) / page_size.Height;
-                        float move_x = this.offset.X - page_size.Left * (scale_x - 1);
-                        float move_y = -this.offset.Y - page_size.Top * (scale_y - 1);
+                        var scale_x = (page_size.Width + this.sizeOffset.Width) / page_size.Width;
+                        var scale_y = (page_size.Height + this.sizeOffset.Height) / page_size.Height;
+                        var move_x = this.offset.X - page_size.Left * (scale_x - 1);
+                        var move_y = -this.offset.Y - page_size.Top * (scale_y - 1);
                         writer.DirectContent.AddTemplate(writer.GetImportedPage(reader, i), scale_x, 0, 0, scale_y, move_x, move_y);
                     }
                     reader.Close();
