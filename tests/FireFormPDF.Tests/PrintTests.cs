@@ -127,7 +127,7 @@ namespace FireFormPDF.Tests
 
         [Theory]
         [MemberData(nameof(Classes))]
-        public void Print_SpoolsOneJobWithThePagesMovedAndStretchedByTheOffsets(Type type, string copy)
+        public void Print_SpoolsOneJobWithThePagesMovedAndStretchedByTheOffsets(Type type, string _)
         {
             var spool = Directory.CreateTempSubdirectory().FullName;
             Environment.SetEnvironmentVariable("LP_SPOOL", spool);
