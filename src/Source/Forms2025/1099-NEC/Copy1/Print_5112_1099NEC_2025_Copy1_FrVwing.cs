@@ -44,12 +44,12 @@ namespace FireFormPDF.Forms2025
             }
 
             //Fill
-            List<List<FieldData>> data_list_test = this.FillFormsData(data_list, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.Taxpayer, parameters.DefaultData);
+            List<List<FieldData>> page_data_list = this.FillFormsData(data_list, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.Taxpayer, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();
             var stream = assembly.GetManifestResourceStream(RESOURCE_NAME);
 
             Generate generate = new Generate(stream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.PrePrinted);
-            foreach (var data in data_list_test)
+            foreach (var data in page_data_list)
             {
                 generate.ApplyDataToPage(data);
             }
@@ -79,12 +79,12 @@ namespace FireFormPDF.Forms2025
             }
 
             //Fill
-            List<List<FieldData>> data_list_test = this.FillFormsData(data_list, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.Taxpayer, parameters.DefaultData);
+            List<List<FieldData>> page_data_list = this.FillFormsData(data_list, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.Taxpayer, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();
             var stream = assembly.GetManifestResourceStream(RESOURCE_NAME);
 
             Generate generate = new Generate(stream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.PrePrinted);
-            foreach (var data in data_list_test)
+            foreach (var data in page_data_list)
             {
                 generate.ApplyDataToPage(data);
             }
